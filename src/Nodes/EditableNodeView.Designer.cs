@@ -16,7 +16,7 @@ namespace WinForms.Nodes
         /// </summary>
         private void InitializeComponent()
         {
-            this.treeView = new WinForms.Nodes.NativeTreeView();
+            this.treeView = new WinForms.NativeTreeView();
             this.SuspendLayout();
             // 
             // treeView
