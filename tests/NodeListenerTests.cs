@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading.Tasks;
+using Example;
 using Utilities;
 using WinForms.Nodes;
 using Xunit;
@@ -14,11 +14,11 @@ namespace WinForms.Tests
         [Fact]
         public void ReportsParentsFirstThenFollowsChildChangesUntilDisposed()
         {
-            var root = new Node("root");
-            var child = new Node("child");
-            root.Kids.Add(child);
-            child.Kids.Add(new Node("grandchild"));
             var top = new SourceSet<INodeInfo>();
+            var root = new Node("root", top);
+            var child = new Node("child", root.Kids);
+            root.Kids.Add(child);
+            child.Kids.Add(new Node("grandchild", child.Kids));
             top.Add(root);
             var log = new List<string>();
             var listener = new NodeListener(
@@ -27,13 +27,13 @@ namespace WinForms.Tests
                 (parent, oldNode, newNode) => log.Add($"replace {parent.Name} {oldNode.Name} {newNode.Name}"),
                 top);
 
-            var renamed = new Node("renamed");
-            child.Kids.Add(new Node("late"));
+            var renamed = new Node("renamed", root.Kids);
+            child.Kids.Add(new Node("late", child.Kids));
             root.Kids.Replace(child, renamed);
-            renamed.Kids.Add(new Node("under renamed"));
+            renamed.Kids.Add(new Node("under renamed", null));
             root.Kids.Remove(renamed);
             listener.Dispose();
-            root.Kids.Add(new Node("ignored"));
+            root.Kids.Add(new Node("ignored", null));
 
             Assert.Equal(new[]
             {
@@ -44,19 +44,5 @@ namespace WinForms.Tests
                 "remove renamed under renamed", "remove root renamed",
             }, log);
         }
-    }
-
-    public class Node : INodeInfo
-    {
-        public readonly SourceSet<INodeInfo> Kids = new SourceSet<INodeInfo>();
-
-        public Node(string name) => Name = name;
-
-        public string Name { get; }
-        public int ImageIndex => 0;
-        public object DataSource => Name;
-        public ISourceSet<INodeInfo> Children => Kids;
-        public List<IButtonInfo> Buttons = new List<IButtonInfo>();
-        public IEnumerable<IButtonInfo> GetMenuButtons() => Buttons;
     }
 }

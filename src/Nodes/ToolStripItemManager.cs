@@ -62,6 +62,7 @@ namespace WinForms.Nodes
                 item.Enabled = buttonInfo.CanBeUsed(controlIsReadOnly);
                 // An image is used only when the index is within the list; otherwise the item
                 // shows none.
+                item.Image = null;
                 if (ImageList != null && buttonInfo.ImageIndex >= 0 && buttonInfo.ImageIndex < ImageList.Count)
                 {
                     item.Image = ImageList[buttonInfo.ImageIndex];
