@@ -42,7 +42,7 @@ namespace Example
             this.Disabled = disabled;
         }
 
-        public bool ReadOnly => false;
+        public bool ReadOnly { get; set; }
         public string Text { get; }
         public int ImageIndex { get; set; } = -1;
         public bool Disabled { get; }
