@@ -85,6 +85,13 @@ namespace WinForms.Tests
         }
 
         [Fact]
+        public void DisabledAlwaysWinsAndAReadOnlyControlAllowsOnlyReadOnlyButtons()
+        {
+            Assert.True(new NodeButton("Copy", null) { ReadOnly = true }.CanBeUsed(true));
+            Assert.False(new NodeButton("Copy", null, disabled: true) { ReadOnly = true }.CanBeUsed(false));
+        }
+
+        [Fact]
         public void ReusedMenuItemDropsAnImageItsButtonLacks()
         {
             using (var menu = new ContextMenuStrip())
