@@ -54,6 +54,28 @@ namespace WinForms.Tests
         }
 
         [Fact]
+        public void EditorHandsOnTheTreesClicksAndKeys()
+        {
+            using (var form = new ExampleForm())
+            {
+                form.Show();
+                var editor = form.Editor;
+                var tree = (TreeView)editor.Controls[0].Controls[0];
+                var heard = new List<string>();
+                editor.NodeLeftClick += (s, e) => heard.Add("left " + e.Node.NodeInfo.Name);
+                editor.NodeMouseDoubleClick += (s, e) => heard.Add("double " + e.Node.NodeInfo.Name);
+                editor.TreeKeyDown += (s, e) => heard.Add("key " + e.KeyCode);
+                var plants = tree.Nodes[1];
+                Call.Protected(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(plants, MouseButtons.Right, 1, 0, 0));
+                Assert.Equal("Plants", editor.SelectedNode.NodeInfo.Name);
+                Call.Protected(tree, "OnNodeMouseClick", new TreeNodeMouseClickEventArgs(plants, MouseButtons.Left, 1, 0, 0));
+                Call.Protected(tree, "OnNodeMouseDoubleClick", new TreeNodeMouseClickEventArgs(plants, MouseButtons.Left, 2, 0, 0));
+                Call.Protected(tree, "OnKeyDown", new KeyEventArgs(Keys.F2));
+                Assert.Equal(new[] { "left Plants", "double Plants", "key F2" }, heard);
+            }
+        }
+
+        [Fact]
         public void ContextMenuIsBuiltFromTheSelectedNodesButtons()
         {
             using (var form = new ExampleForm())
