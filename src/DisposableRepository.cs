@@ -30,10 +30,10 @@ namespace WinForms
 
         public T Add(Func<T> createItem)
         {
+            // Creates an item only when no cleared item is waiting to be reused.
+            if (this._Count == Items.Count) Items.Add(createItem());
             try
             {
-                // Creates an item only when no cleared item is waiting to be reused.
-                if (this._Count == Items.Count) Items.Add(createItem());
                 return this.Items[this._Count];
             }
             finally

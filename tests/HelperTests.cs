@@ -28,6 +28,9 @@ namespace WinForms.Tests
             Assert.Equal(2, created);
             Assert.Equal(new[] { first }, repository);
             Assert.Throws<IndexOutOfRangeException>(() => repository[1]);
+            repository.Add(create);
+            Assert.Throws<InvalidOperationException>(() => repository.Add(() => throw new InvalidOperationException()));
+            Assert.Equal(2, repository.Count);
             repository.Dispose();
             Assert.True(first.Disposed && second.Disposed);
         }
