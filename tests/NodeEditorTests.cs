@@ -51,6 +51,11 @@ namespace WinForms.Tests
                 editor.NodeSource = new SourceSet<INodeInfo>();
                 Assert.Empty(editor.Nodes);
             }
+            var outlived = new ExampleForm();
+            outlived.Dispose();
+            var kitten = Find(outlived, "Cat");
+            kitten.Kids.Add(new Node("Kitten", kitten.Kids));
+            Assert.Empty(outlived.Editor.Nodes[0].Children[0].Children);
         }
 
         [Fact]

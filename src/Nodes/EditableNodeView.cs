@@ -324,6 +324,10 @@ namespace WinForms.Nodes
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                _NodeListener?.Dispose();
+            }
             base.Dispose(disposing);
         }
     }
