@@ -53,8 +53,8 @@ namespace WinForms.Tests
             }
             var outlived = new ExampleForm();
             outlived.Dispose();
-            var kitten = Find(outlived, "Cat");
-            kitten.Kids.Add(new Node("Kitten", kitten.Kids));
+            var outlivedCat = Find(outlived, "Cat");
+            outlivedCat.Kids.Add(new Node("Kitten", outlivedCat.Kids));
             Assert.Empty(outlived.Editor.Nodes[0].Children[0].Children);
         }
 
