@@ -52,7 +52,6 @@ namespace WinForms
                 Point point = new Point(arrowRectangle.Left + arrowRectangle.Width / 2, arrowRectangle.Top + arrowRectangle.Height / 2);
                 Point[] points = null;
                 ScaleArrowOffsetsIfNeeded();
-                int offset2X = Offset2X;
                 switch (e.Direction)
                 {
                     case ArrowDirection.Up:
@@ -72,7 +71,7 @@ namespace WinForms
                         {
                             new Point(point.X + Offset2X, point.Y - 4),
                             new Point(point.X + Offset2X, point.Y + 4),
-                            new Point(point.X - offset2X, point.Y),
+                            new Point(point.X - Offset2X, point.Y),
                         };
                         break;
                     case ArrowDirection.Right:
@@ -80,7 +79,7 @@ namespace WinForms
                         {
                             new Point(point.X - Offset2X, point.Y - 4),
                             new Point(point.X - Offset2X, point.Y + 4),
-                            new Point(point.X + offset2X, point.Y),
+                            new Point(point.X + Offset2X, point.Y),
                         };
                         break;
                     case ArrowDirection.Down:

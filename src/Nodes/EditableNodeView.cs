@@ -129,7 +129,7 @@ namespace WinForms.Nodes
                     action => new TreeViewEventHandler((s, e) => action()),
                     handler => treeView.AfterSelect += handler,
                     handler => treeView.AfterSelect -= handler),
-                new Action<EditableNode>(node =>
+                node =>
                 {
                     if (node == null)
                     {
@@ -145,7 +145,7 @@ namespace WinForms.Nodes
                             treeView.SelectedNode = node.TreeNode;
                         }
                     }
-                }));
+                });
         }
 
         /// <summary>
