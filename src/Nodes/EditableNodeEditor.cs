@@ -39,7 +39,7 @@ namespace WinForms.Nodes
         public EditableNodeEditor()
         {
             InitializeComponent();
-            nodeView.NodeMouseDoubleClick += new NodeEventHandler(treeView_NodeMouseDoubleClick);
+            nodeView.NodeMouseDoubleClick += new NodeEventHandler(nodeView_NodeMouseDoubleClick);
             nodeView.TreeKeyDown += new KeyEventHandler(nodeView_TreeKeyDown);
             nodeView.NodeLeftClick += new NodeEventHandler(NodeView_NodeLeftClick);
             MenuItemManager = new ToolStripItemManager(contextMenu.Items);
@@ -103,7 +103,7 @@ namespace WinForms.Nodes
             NodeLeftClick?.Invoke(this, e);
         }
 
-        private void treeView_NodeMouseDoubleClick(object sender, NodeEventArgs e)
+        private void nodeView_NodeMouseDoubleClick(object sender, NodeEventArgs e)
         {
             OnNodeMouseDoubleClick(e);
         }
